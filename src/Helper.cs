@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Realisable.Data.ERP;
 using Realisable.Data.Model;
 using Newtonsoft.Json;
 using System.Collections;
