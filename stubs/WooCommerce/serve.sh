@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the stand-in WooCommerce store (built beforehand) in the background on
-# https://localhost:PORT, after making a localhost certificate once (in .cert/, kept out of git) and
-# having Mono trust it. Waits until the store answers and writes its pid to .store/PORT.pid.
+# https://localhost:PORT, after making a localhost certificate once (in .cert/, kept out of git)
+# and having Mono trust it. Waits until the store answers and writes its pid to .store/PORT.pid.
 # Usage: serve.sh PORT KEY SECRET
 set -eu
 port=$1 key=$2 secret=$3
@@ -11,8 +11,12 @@ if [ ! -f "$cert/cert.pem" ]; then
   mkdir -p "$cert"
   openssl req -x509 -newkey rsa:2048 -nodes -keyout "$cert/key.pem" -out "$cert/cert.pem" -days 365 \
     -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost" 2>/dev/null
-  cert-sync --user "$cert/cert.pem" >/dev/null
 fi
+# cert-sync makes this the only certificate the user trusts. Where another CN=localhost one was
+# trusted (another checkout's), its first run also drops the new one from Mono's BTLS store, and a
+# second run puts it back.
+cert-sync --user "$cert/cert.pem" >/dev/null
+cert-sync --user "$cert/cert.pem" >/dev/null
 mkdir -p "$top/.store"
 dotnet "$top/stubs/WooCommerce/bin/Debug/net10.0/WooCommerceStore.dll" --urls "https://localhost:$port" \
   --Kestrel:Certificates:Default:Path="$cert/cert.pem" --Kestrel:Certificates:Default:KeyPath="$cert/key.pem" \
