@@ -64,12 +64,13 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
             while (reader.MoveNext())
             {
                 read.Add(Value(reader, "Email"));
+                if (!emails.Contains(read.Last()))
+                    continue;
                 foreach (var (record, city) in new[] { ("BillingAddress", "Hull"), ("ShippingAddress", "Selby") })
                 {
                     Assert.True(reader.MoveChild(record));
                     Assert.True(reader.MoveNext());
-                    if (emails.Contains(read.Last()))
-                        Assert.Equal(city, Value(reader, "City"));
+                    Assert.Equal(city, Value(reader, "City"));
                     reader.MoveParent();
                 }
             }

@@ -58,6 +58,7 @@ foreach (var (plural, singular) in new[] { ("customers", "customer"), ("products
             if (await Body(request, singular) is not JsonObject body)
                 return Error(400, $"woocommerce_api_missing_{singular}_data", $"No {singular} data specified to create {singular}");
 
+            var item = new JsonObject { ["id"] = items.Select(i => (int)i["id"]).DefaultIfEmpty(0).Max() + 1 };
             if (plural == "customers")
             {
                 var email = body["email"]?.ToString();
@@ -65,9 +66,12 @@ foreach (var (plural, singular) in new[] { ("customers", "customer"), ("products
                     return Error(400, "woocommerce_api_missing_customer_email", "Missing customer email");
                 if (items.Any(i => string.Equals(i["email"]?.ToString(), email, StringComparison.OrdinalIgnoreCase)))
                     return Error(400, "woocommerce_api_customer_exists", "An account is already registered with your email address.");
+
+                // A customer always has both address objects, empty until given.
+                item["billing_address"] = new JsonObject();
+                item["shipping_address"] = new JsonObject();
             }
 
-            var item = new JsonObject { ["id"] = items.Select(i => (int)i["id"]).DefaultIfEmpty(0).Max() + 1 };
             Merge(item, body);
             items.Add(item);
             return One(item, 201);
