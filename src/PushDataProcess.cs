@@ -15,9 +15,9 @@ namespace ObviNo.Connectors45.WooCommerce
         protected const string ENTITY_ID_FIELD = "Id";
 
         protected string _transformId;
-        protected TransactionIterator _iterator;
+        private TransactionIterator _iterator;
         protected eERPUpdateOperation _updateOperation;
-        protected eTransformErrorAction _errorAction;
+        private eTransformErrorAction _errorAction;
         protected ImportHelper _helper;
         protected ITransformAuditController _auditController;
         protected Client _client;

@@ -17,14 +17,15 @@ namespace ObviNo.Connectors45.WooCommerce
 
         protected override void WriteEntry(Transaction transaction, ref bool newEntry)
         {
+            // Built first, so that a record the builder refuses costs no request.
+            string entryJSON = Client.BuildProductJsonFromTransaction(transaction);
+
             Product product = null;
 
             if (_helper.CanFieldBeSet(transaction, ENTITY_KEY_FIELD))
             {
                 product = _client.GetProductBySku(transaction.GetValue(ENTITY_KEY_FIELD).ToString());
             }
-
-            string entryJSON = Client.BuildProductJsonFromTransaction(transaction);
 
             if (product != null)
             {
