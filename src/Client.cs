@@ -188,7 +188,7 @@ namespace ObviNo.Connectors45.WooCommerce
                         {
                             if (wrapper.Customer != null)
                             {
-                                return response.Data.Customer;
+                                return wrapper.Customer;
                             }
                         }
                     }
@@ -223,7 +223,7 @@ namespace ObviNo.Connectors45.WooCommerce
                         {
                             if (wrapper.Customer != null)
                             {
-                                return response.Data.Customer;
+                                return wrapper.Customer;
                             }
                         }
                     }
@@ -326,9 +326,7 @@ namespace ObviNo.Connectors45.WooCommerce
         /// <returns>An updated instance of <see cref="Product"/>.</returns>
         public Product UpdateProduct(Product product)
         {
-            // This serializes the bare product without a "product" wrapper key, which differs from
-            // the body shape built by BuildProductJsonFromTransaction.
-            string json = JsonConvert.SerializeObject(product);
+            string json = JsonHelper.Serialize(product, "product");
             return UpdateProduct(product.Id, json);
         }
 
@@ -402,9 +400,10 @@ namespace ObviNo.Connectors45.WooCommerce
 
             if (response != null )
             {
-                if (response.Data != null && response.Data.Order != null)
+                OrderData orderData = DeserializeJsonResponse<OrderData>(response.Content, functionCall);
+                if (orderData != null && orderData.Order != null)
                 {
-                    return response.Data.Order;
+                    return orderData.Order;
                 }
             }
 
@@ -424,10 +423,10 @@ namespace ObviNo.Connectors45.WooCommerce
             string endpoint = BuildOrderEndpoint(orderId);
             string json = BuildOrderStatusJson(status);
 
-            // The response type is Order, but the body is deserialized again from raw Content.
-            ClientResponse<Order> cOrder = PutData<Order>(endpoint, json);
+            // The answer wraps the order under an "order" key.
+            ClientResponse<OrderData> cOrder = PutData<OrderData>(endpoint, json);
 
-            return DeserializeJsonResponse<Order>(cOrder.Content, functionCall);
+            return DeserializeJsonResponse<OrderData>(cOrder.Content, functionCall)?.Order;
         }
 
         /// <summary>

@@ -11,7 +11,8 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
     /// <summary>
     /// One test a job, through the entry classes, against the stand-in store. Each test keeps to
     /// its own records of the seed: orders 101-102 are pulled, 104-105 pushed; customer 1 is read,
-    /// customer 3 updated; TSHIRT-BLUE is read, TOTE-CANVAS updated.
+    /// customer 3 updated; TSHIRT-BLUE is read, TOTE-CANVAS and PATTERN-01 updated; order 103 is
+    /// read and changed through Client.
     /// </summary>
     public class StoreJobTests
     {
@@ -175,6 +176,39 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
             Assert.Contains("Please enter a valid order status.", run.audit.Entries[3].Reasons.Single().ErrorReason);
             var client = Client();
             Assert.Equal(("completed", "pending"), (client.GetOrderById(104).Status, client.GetOrderById(105).Status));
+        }
+
+        [Fact]
+        public void Client_reads_a_single_orders_address_lines()
+        {
+            Assert.Contains("name=\"BillingAddressAddress1\" value=\"Hauptstrasse 5\"", Client().XmlDocumentOrder(103));
+        }
+
+        [Fact]
+        public void Client_create_customer_returns_the_new_customers_address()
+        {
+            var customer = Client().CreateCustomer($@"{{ ""customer"": {{ ""email"": ""road.{Guid.NewGuid():N}@example.com"", ""billing_address"": {{ ""address_1"": ""1 Road"" }} }} }}");
+
+            Assert.Equal("1 Road", customer.BillingAddress.Address1);
+        }
+
+        [Fact]
+        public void Client_update_order_status_returns_the_changed_order()
+        {
+            var order = Client().UpdateOrderStatus(103, "refunded");
+
+            Assert.Equal((103, "refunded"), (order.Id, order.Status));
+        }
+
+        [Fact]
+        public void Client_update_product_changes_the_price_the_store_holds()
+        {
+            var client = Client();
+            var product = client.GetProductBySku("PATTERN-01");
+            product.RegularPrice = "4.50";
+            client.UpdateProduct(product);
+
+            Assert.Equal("4.50", client.GetProductBySku("PATTERN-01").RegularPrice.ToString());
         }
 
         [Fact]
