@@ -1407,6 +1407,9 @@ namespace ObviNo.Connectors45.WooCommerce
             
             do
             {
+                // Reading stops here unless the X-WC-TotalPages header names a further page.
+                readComplete = true;
+
                 // Retrieve the data for the current page and offset.
                 ClientResponse<T> clientResponse = GetData<T>(endpoint, perPage, page, offset);
 
@@ -1441,6 +1444,7 @@ namespace ObviNo.Connectors45.WooCommerce
                                         {
                                             // Or we need to iterate to the next page.
                                             page = page + 1;
+                                            readComplete = false;
                                         }
                                     }
                                     else

@@ -1,8 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading.Tasks;
 using Realisable.Data.Model;
 using Realisable.Data.Transform;
+using Realisable.Utils.DTO;
 using Xunit;
 using static ObviNo.Connectors45.WooCommerce.Tests.TestHost;
 
@@ -77,6 +85,44 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
             }
 
             Assert.Subset(new HashSet<string>(read), new HashSet<string>(emails.Append("jane.doe@example.com")));
+        }
+
+        [Fact]
+        public void Pull_customers_ends_when_a_page_has_no_page_count()
+        {
+            // A server of its own that answers every call with one customer and no X-WC-TotalPages.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.cert/cert.pfx"), "");
+            Task.Run(() =>
+            {
+                while (true)
+                    using (var tls = new SslStream(listener.AcceptTcpClient().GetStream()))
+                    {
+                        tls.AuthenticateAsServer(certificate);
+                        var request = new StreamReader(tls);
+                        while (request.ReadLine() != "") { }
+                        var body = @"{ ""customers"": [ { ""id"": 1, ""email"": ""solo@example.com"" } ] }";
+                        var response = Encoding.UTF8.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n{body}");
+                        tls.Write(response, 0, response.Length);
+                    }
+            });
+            var system = new SystemConnectorDTO { ConnectionString = $"https://localhost:{((IPEndPoint)listener.LocalEndpoint).Port}/wc-api/v3/", UserId = "ck", Password = "cs" };
+
+            try
+            {
+                var pull = Task.Run(() =>
+                {
+                    var reader = new PullDataInterop();
+                    reader.Initialise(Transform("Customer"), false, system);
+                    return Find(reader, "Email", "solo@example.com") && !reader.MoveNext();
+                });
+                Assert.True(pull.Wait(TimeSpan.FromSeconds(10)) && pull.Result);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 
         [Fact]

@@ -12,6 +12,9 @@ if [ ! -f "$cert/cert.pem" ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -keyout "$cert/key.pem" -out "$cert/cert.pem" -days 365 \
     -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost" 2>/dev/null
 fi
+# The same certificate and key in one file, for a test's own https server.
+[ -f "$cert/cert.pfx" ] || openssl pkcs12 -export -in "$cert/cert.pem" -inkey "$cert/key.pem" -out "$cert/cert.pfx" \
+  -passout pass: -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1
 # cert-sync makes this the only certificate the user trusts. Where another CN=localhost one was
 # trusted (another checkout's), its first run also drops the new one from Mono's BTLS store, and a
 # second run puts it back.
