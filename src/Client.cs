@@ -571,20 +571,20 @@ namespace ObviNo.Connectors45.WooCommerce
                         }
                         else if (field == "Images")
                         {
-                            kvp.Add(@"""images"": [ { ""src"": """ + value + @""", ""position"": 0 } ]");
+                            kvp.Add(@"""images"": [ { ""src"": " + JsonConvert.ToString(value) + @", ""position"": 0 } ]");
                         }
                         else
                         {
                             // Boolean properties are written unquoted, so the transaction value
                             // must already be the literal true or false, or the body will not
-                            // parse. Every other type is written as a quoted string.
+                            // parse. Every other type is written as an escaped JSON string.
                             if(jsonProperty.Type == typeof(bool))
                             {
                                 kvp.Add(string.Format(@"""{0}"":{1}", jsonProperty.Value, value));
                             }
                             else
                             {
-                                kvp.Add(string.Format(@"""{0}"":""{1}""", jsonProperty.Value, value));
+                                kvp.Add(string.Format(@"""{0}"":{1}", jsonProperty.Value, JsonConvert.ToString(value)));
                             }
                         }
                     }
@@ -792,10 +792,8 @@ namespace ObviNo.Connectors45.WooCommerce
                         {
                             JsonValue jsonProperty = (JsonValue)jsonFields[field];
                             PropertyInfo[] customerProperties = typeof(T).GetProperties();
-                            // The JSON key written here is the transaction field name itself, not
-                            // the JsonProperty name. The Dictionary overload below is the one that
-                            // renames fields.
-                            kvp.Add(JsonHelper.WriteString(field, value, jsonProperty.Type));
+                            // The JSON key written here is the JsonProperty name of the field.
+                            kvp.Add(JsonHelper.WriteString(jsonProperty.Value, value, jsonProperty.Type));
                         }
                     }
                 }

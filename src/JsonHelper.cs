@@ -55,7 +55,7 @@ namespace ObviNo.Connectors45.WooCommerce
 
         /// <summary>
         /// Values for bool fields are written unquoted, and any text that does not parse as a bool
-        /// throws. Every other type is written as a quoted string.
+        /// throws. Every other type is written as an escaped JSON string.
         /// </summary>
         public static string WriteString(string field, string value, Type type)
         {
@@ -64,7 +64,7 @@ namespace ObviNo.Connectors45.WooCommerce
                 bool boolValue;
                 if (bool.TryParse(value, out boolValue))
                 {
-                    return string.Format("\"{0}\":{1}", field, boolValue);
+                    return string.Format("\"{0}\":{1}", field, boolValue ? "true" : "false");
                 }
                 else
                 {
@@ -73,7 +73,7 @@ namespace ObviNo.Connectors45.WooCommerce
                 }
             }
 
-            return string.Format("\"{0}\":\"{1}\"", field, value);
+            return string.Format("\"{0}\":{1}", field, JsonConvert.ToString(value));
         }        
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Realisable.Data.Transform;
 using Realisable.Jobs.Logging;
@@ -72,6 +73,16 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
             Assert.Equal(@"{ ""customer"": { ""email"":""ann@example.com"", ""first_name"":""Ann"", " +
                          @"""billing_address"": { ""address_1"":""1 Quay"", ""phone"":""0100"" }, ""shipping_address"": { ""city"":""Hull"" } } }", json);
             Assert.False(iterator.Read());
+        }
+
+        [Fact]
+        public void Json_from_a_field_list_uses_the_json_names_and_escapes_values()
+        {
+            var transaction = FirstRecord(@"<Records name='Address'><Record>
+                <Field name='Address1' value='Flat &quot;B&quot;, 1 Quay' /><Field name='City' value='Hull' /></Record></Records>");
+
+            Assert.Equal(@"{ ""address_1"":""Flat \""B\"", 1 Quay"", ""city"":""Hull"" }",
+                         Client.BuildJsonFromTransaction<OrderAddress>(transaction, new List<string> { "Address1", "City" }));
         }
 
         [Fact]

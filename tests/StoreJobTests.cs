@@ -147,7 +147,7 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
         {
             var email = $"nia.{Guid.NewGuid():N}@example.com";
             var run = Push("Customer", $@"<Records name='Customer'><Record>
-                <Field name='Id' value='' /><Field name='Email' value='{email}' /><Field name='FirstName' value='Nia' />
+                <Field name='Id' value='' /><Field name='Email' value='{email}' /><Field name='FirstName' value='Nia' /><Field name='LastName' value='&quot;Nia&quot; O\Hara' />
                 <Records name='CustomerBillingAddress'><Record><Field name='City' value='Derby' /><Field name='Phone' value='01332 000' /></Record></Records>
                 <Records name='CustomerShippingAddress'><Record><Field name='City' value='Ripon' /></Record></Records>
                 </Record></Records>");
@@ -156,7 +156,7 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
             Assert.Equal("Process,Insert", Kinds(run.audit));
             var id = int.Parse(run.document.SelectSingleNode("/Records/Record/Field[@name='Id']/@value").Value);
             var customer = Client().GetCustomerById(id);
-            Assert.Equal((email, "Nia"), (customer.Email, customer.FirstName));
+            Assert.Equal((email, "Nia", "\"Nia\" O\\Hara"), (customer.Email, customer.FirstName, customer.LastName));
             Assert.Equal(("Derby", "01332 000", "Ripon"), (customer.BillingAddress.City, customer.BillingAddress.Phone, customer.ShippingAddress.City));
         }
 
@@ -198,7 +198,7 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
         {
             var sku = "MUG-" + Guid.NewGuid().ToString("N");
             var run = Push("Product", $@"<Records name='Product'>
-                <Record><Field name='Id' value='' /><Field name='Sku' value='{sku}' /><Field name='Title' value='Mug' /><Field name='Type' value='simple' /></Record>
+                <Record><Field name='Id' value='' /><Field name='Sku' value='{sku}' /><Field name='Title' value='Mug' /><Field name='Description' value='A &quot;big&quot; mug \ cup' /><Field name='Type' value='simple' /></Record>
                 <Record><Field name='Sku' value='TOTE-CANVAS' /><Field name='RegularPrice' value='11.00' /></Record>
                 <Record><Field name='Sku' value='BOX-1' /><Field name='Type' value='grouped' /></Record></Records>", action: eTransformErrorAction.Skip);
 
@@ -206,7 +206,7 @@ namespace ObviNo.Connectors45.WooCommerce.Tests
             Assert.Contains("Type: Only \"simple\" products", run.audit.Entries[5].Reasons.Single().ErrorReason);
             var client = Client();
             var mug = client.GetProductBySku(sku);
-            Assert.Equal(("Mug", mug.Id.ToString()), (mug.Title.ToString(), run.document.SelectSingleNode("//Field[@name='Id']/@value").Value));
+            Assert.Equal(("Mug", "A \"big\" mug \\ cup", mug.Id.ToString()), (mug.Title.ToString(), mug.Description.ToString(), run.document.SelectSingleNode("//Field[@name='Id']/@value").Value));
             Assert.Equal("11.00", client.GetProductBySku("TOTE-CANVAS").RegularPrice.ToString());
             Assert.Null(client.GetProductBySku("BOX-1"));
         }
