@@ -467,9 +467,9 @@ namespace ObviNo.Connectors45.WooCommerce
 
         private static string BuildProductSkuEndpoint(string sku)
         {
-            // The SKU goes into the filter query unencoded. GetOAuthEndpoint sees the "?" and
+            // The SKU is escaped for the filter query. GetOAuthEndpoint sees the "?" and
             // joins its own arguments with "&".
-            return string.Format("/products?filter[sku]={0}", sku);
+            return string.Format("/products?filter[sku]={0}", Uri.EscapeDataString(sku));
         }
 
         /// <summary>
@@ -1177,8 +1177,9 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (customerId != string.Empty && customerId != "0")
                             {
                                 // Customer fields are written into the order record under their
-                                // plain names, with no prefix.
-                                Customer customer = GetCustomerById(int.Parse(customerId));
+                                // plain names, with no prefix, and left empty when the customer
+                                // cannot be read.
+                                Customer customer = GetCustomerById(int.Parse(customerId)) ?? new Customer();
 
                                 foreach (string field in customerFields)
                                 {

@@ -91,8 +91,8 @@ namespace ObviNo.Connectors45.WooCommerce
             var state = _readerState.Peek();
 
             // Positions start at -1, so the first MoveNext moves to the first record. It returns
-            // false once the last record is passed.
-            if (state.CurrentNodes.Count > state.CurrentPosition + 1)
+            // false once the last record is passed, and at once on an empty state.
+            if (state.CurrentNodes != null && state.CurrentNodes.Count > state.CurrentPosition + 1)
             {
                 state.CurrentPosition++;
                 state.CurrentNode = state.CurrentNodes[state.CurrentPosition];
