@@ -170,11 +170,7 @@ namespace ObviNo.Connectors45.WooCommerce
         private void OpenDataDocument(string importId)
         {
 
-            TraceWriter.Write(
-                $"PullDataInterop.OpenDataDocument({importId})",
-                "OpenDataDocument",
-                @"C:\Development\IMan Connectors\ObviNo.Connectors45.WooCommerce\ObviNo.Connectors45.WooCommerce\PullDataInterop.cs",
-                190);
+            TraceWriter.Write($"PullDataInterop.OpenDataDocument({importId})");
 
             var documentString = string.Empty;
 

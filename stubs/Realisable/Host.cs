@@ -97,8 +97,6 @@ namespace Realisable.Utils
     {
         public static void Write(string message) => Trace.WriteLine(message);
 
-        public static void Write(string message, string method, string file, int line) => Trace.WriteLine($"{message} [{method}, {file}:{line}]");
-
         public static void WriteError(string message) => Trace.TraceError(message);
 
         public static void WriteException(Exception ex) => Trace.TraceError(ex.ToString());
