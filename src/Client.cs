@@ -866,7 +866,7 @@ namespace ObviNo.Connectors45.WooCommerce
                     writer.WriteStartDocument();
 
                     writer.WriteStartElement("Records");
-                    writer.WriteAttributeString("name", "Customer");
+                    writer.WriteAttributeString("name", Constants.CUSTOMER);
 
                     // With no results, the document still contains an empty root Records element
                     // carrying the entity name.
@@ -946,7 +946,7 @@ namespace ObviNo.Connectors45.WooCommerce
                     writer.WriteStartDocument();
 
                     writer.WriteStartElement("Records");
-                    writer.WriteAttributeString("name", "Product");
+                    writer.WriteAttributeString("name", Constants.PRODUCT);
 
                     if (products.Count > 0)
                     {
@@ -983,7 +983,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if(product.Attributes != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "ProductAttributes");
+                                writer.WriteAttributeString("name", Constants.PRODUCT_ATTRIBUTES);
 
                                 foreach(ProductAttribute attribute in product.Attributes)
                                 {
@@ -996,7 +996,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (product.Dimensions != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "ProductDimensions");
+                                writer.WriteAttributeString("name", Constants.PRODUCT_DIMENSIONS);
 
                                 ProductDimension productDimension = product.Dimensions;
                                 WriteXmlEntity(writer, productDimension, productDimensionFields);
@@ -1007,7 +1007,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (product.Downloads != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "ProductDownloads");
+                                writer.WriteAttributeString("name", Constants.PRODUCT_DOWNLOADS);
 
                                 foreach (ProductDownload productDownload in product.Downloads)
                                 {
@@ -1020,7 +1020,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (product.Images != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "ProductImages");
+                                writer.WriteAttributeString("name", Constants.PRODUCT_IMAGES);
 
                                 foreach (ProductImage productImage in product.Images)
                                 {
@@ -1033,7 +1033,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (product.Variations != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "ProductVariations");
+                                writer.WriteAttributeString("name", Constants.PRODUCT_VARIATIONS);
 
                                 foreach (ProductVariation productVariation in product.Variations)
                                 {
@@ -1133,7 +1133,7 @@ namespace ObviNo.Connectors45.WooCommerce
                     writer.WriteStartDocument();
 
                     writer.WriteStartElement("Records");
-                    writer.WriteAttributeString("name", "Order");
+                    writer.WriteAttributeString("name", Constants.ORDER);
 
                     if (orderList != null && orderList.Orders != null)
                     {
@@ -1174,7 +1174,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             }
 
                             //Get the customer object for the Order
-                            if (customerId != string.Empty && customerId != "0")
+                            if (customerId != string.Empty && customerId != Constants.CUSTOMER_NULL_ID_VALUE)
                             {
                                 // Customer fields are written into the order record under their
                                 // plain names, with no prefix, and left empty when the customer
@@ -1194,7 +1194,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             foreach (string field in orderPaymentFields)
                             {
                                 writer.WriteStartElement("Field");
-                                writer.WriteAttributeString("name", "Payment" + field);
+                                writer.WriteAttributeString("name", Constants.PAYMENT_PREFIX + field);
                                 writer.WriteAttributeString("value", Helper.GetValue(order.PaymentDetails, field).ToString());
                                 writer.WriteEndElement();
                             }
@@ -1203,7 +1203,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             foreach (string field in orderAddressFields)
                             {
                                 writer.WriteStartElement("Field");
-                                writer.WriteAttributeString("name", "BillingAddress" + field);
+                                writer.WriteAttributeString("name", Constants.BILLING_ADDRESS_PREFIX + field);
                                 writer.WriteAttributeString("value", Helper.GetValue(order.BillingAddress, field).ToString());
                                 writer.WriteEndElement();
                             }
@@ -1212,7 +1212,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             foreach (string field in orderAddressFields)
                             {
                                 writer.WriteStartElement("Field");
-                                writer.WriteAttributeString("name", "ShippingAddress" + field);
+                                writer.WriteAttributeString("name", Constants.SHIPPING_ADDRESS_PREFIX + field);
                                 writer.WriteAttributeString("value", Helper.GetValue(order.ShippingAddress, field).ToString());
                                 writer.WriteEndElement();
                             }
@@ -1221,7 +1221,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (order.LineItems != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "OrderLineItem");
+                                writer.WriteAttributeString("name", Constants.ORDER_LINE_ITEM);
 
                                 foreach (OrderLineItem lineitem in order.LineItems)
                                 {
@@ -1235,7 +1235,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (order.ShippingLines != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "OrderShippingLine");
+                                writer.WriteAttributeString("name", Constants.ORDER_SHIPPING_LINE);
 
                                 foreach (OrderShippingLine shippingline in order.ShippingLines)
                                 {
@@ -1249,7 +1249,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (order.TaxLines != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "OrderTaxLine");
+                                writer.WriteAttributeString("name", Constants.ORDER_TAX_LINE);
 
                                 foreach (OrderTaxLine taxline in order.TaxLines)
                                 {
@@ -1263,7 +1263,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (order.FeeLines != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "OrderFeeLine");
+                                writer.WriteAttributeString("name", Constants.ORDER_FEE_LINE);
 
                                 foreach (OrderFeeLine feeline in order.FeeLines)
                                 {
@@ -1277,7 +1277,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             if (order.CouponLines != null)
                             {
                                 writer.WriteStartElement("Records");
-                                writer.WriteAttributeString("name", "OrderCouponLine");
+                                writer.WriteAttributeString("name", Constants.ORDER_COUPON_LINE);
 
                                 foreach (OrderCouponLine couponline in order.CouponLines)
                                 {

@@ -41,13 +41,13 @@ namespace ObviNo.Connectors45.WooCommerce
 		
 		public string PrettifiedConnectorName(string language)
         {
-			return "WooCommerce";
+			return Constants.PULL_CONNECTOR_NAME;
         }
         public Bitmap ConnectorBitmap
 		{
 			get
 			{
-                return new Bitmap(ResourceHelper.GetEmbeddedResource("WooCommerce.bmp", GetType().Assembly));
+                return new Bitmap(ResourceHelper.GetEmbeddedResource(Constants.PULL_CONNECTOR_ICON, GetType().Assembly));
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace ObviNo.Connectors45.WooCommerce
 
             // The id "OptionOrderStatus" is the property name PullDataInterop reads to filter
             // orders.
-            options.Add(new ReaderOption("OptionOrderStatus", "Order Status"));
+            options.Add(new ReaderOption(Constants.OPTION_ORDER_STATUS, Constants.OPTION_ORDER_STATUS_DESC));
 
             return options;
         }
@@ -202,7 +202,7 @@ namespace ObviNo.Connectors45.WooCommerce
             {
                 var readerOption = options[i];
 
-                if (readerOption.Id == "OptionOrderStatus")
+                if (readerOption.Id == Constants.OPTION_ORDER_STATUS)
                     orderStatus = optionValues[i];
             }
         }

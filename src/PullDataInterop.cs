@@ -177,15 +177,15 @@ namespace ObviNo.Connectors45.WooCommerce
             // Based on the import ID, we build up the document as we need to call separate methods to get the data.
             switch (importId)
             {
-                case "Order":
+                case Constants.ORDER:
                     documentString = _client.XmlDocumentOrders(_readerOptionOrderStatus);
                     break;
 
-                case "Customer":
+                case Constants.CUSTOMER:
                     documentString = _client.XmlDocumentCustomers();
                     break;
 
-                case "Product":
+                case Constants.PRODUCT:
                     documentString = _client.XmlDocumentProducts();
                     break;
 
@@ -201,7 +201,7 @@ namespace ObviNo.Connectors45.WooCommerce
 
 		private void GetReaderOptions(TransformDefinition transformDef)
 		{
-			_readerOptionOrderStatus = transformDef.Options.GetProperty("OptionOrderStatus");
+			_readerOptionOrderStatus = transformDef.Options.GetProperty(Constants.OPTION_ORDER_STATUS);
 		}
 		
         #endregion Private Methods   

@@ -12,7 +12,7 @@ namespace ObviNo.Connectors45.WooCommerce
     {
         private const string ENTITY_KEY_FIELD = "Sku";
 
-        protected override string Entity => "Product";
+        protected override string Entity => Constants.PRODUCT;
         protected override string EntityDesc => "Product";
 
         protected override void WriteEntry(Transaction transaction, ref bool newEntry)

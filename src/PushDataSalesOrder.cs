@@ -12,7 +12,7 @@ namespace ObviNo.Connectors45.WooCommerce
     {
         private const string STATUS_FIELD = "Status";
 
-        protected override string Entity => "Order";
+        protected override string Entity => Constants.ORDER;
         protected override string EntityDesc => "Sales Order";
 
         protected override void WriteEntry(Transaction transaction, ref bool newEntry)
