@@ -254,9 +254,9 @@ namespace ObviNo.Connectors45.WooCommerce
                 {
                     if (productList.Products != null)
                     {
-                        foreach (Product customer in productList.Products)
+                        foreach (Product product in productList.Products)
                         {
-                            products.Add(customer);
+                            products.Add(product);
                         }
                     }
                 }
@@ -272,8 +272,6 @@ namespace ObviNo.Connectors45.WooCommerce
         /// <returns>Instance of <see cref="Product"/>.</returns>
         public Product GetProductBySku(string sku)
         {
-            string functionCall = string.Format("GetProductBySku({0})", sku);
-
             string endpoint = BuildProductSkuEndpoint(sku);
 
             ClientResponse<ProductList> response = GetData<ProductList>(endpoint);
@@ -338,8 +336,6 @@ namespace ObviNo.Connectors45.WooCommerce
         /// <returns>Updated instance of <see cref="Product"/> object.</returns>
         public Product UpdateProduct(int id, string json)
         {
-            string functionCall = string.Format("UpdateProduct({0}, {1})", id, json);
-
             string endpoint = string.Format("/products/{0}", id);
 
             ClientResponse<ProductWrapper> response = PutData<ProductWrapper>(endpoint, json);
@@ -496,8 +492,6 @@ namespace ObviNo.Connectors45.WooCommerce
             List<string> productFields = Helper.GetProperties<Product>();
 
             Hashtable jsonFields = GetJsonPropertyFieldTypes(typeof(Product));
-
-            Product p = new Product();
 
             List<string> kvp = new List<string>();
             StringBuilder jsonBuilder = new StringBuilder();
@@ -791,7 +785,6 @@ namespace ObviNo.Connectors45.WooCommerce
                         if(!string.IsNullOrEmpty(value))
                         {
                             JsonValue jsonProperty = (JsonValue)jsonFields[field];
-                            PropertyInfo[] customerProperties = typeof(T).GetProperties();
                             // The JSON key written here is the JsonProperty name of the field.
                             kvp.Add(JsonHelper.WriteString(jsonProperty.Value, value, jsonProperty.Type));
                         }
@@ -830,7 +823,6 @@ namespace ObviNo.Connectors45.WooCommerce
                         {
                             JsonValue jsonProperty = (JsonValue)jsonFields[field.Key];
 
-                            PropertyInfo[] customerProperties = typeof(T).GetProperties();
                             // The dictionary value supplies the API key. For example, "Address1"
                             // is written as "address_1", while the value's CLR type comes from the
                             // T property.
@@ -1162,13 +1154,13 @@ namespace ObviNo.Connectors45.WooCommerce
                                 {
                                     writer.WriteStartElement("Field");
                                     writer.WriteAttributeString("name", field);
-                                    writer.WriteAttributeString("value", Helper.GetValue(order, field).ToString());
+                                    writer.WriteAttributeString("value", Helper.GetValue(order, field));
                                     writer.WriteEndElement();
 
                                     //Store the CustomerId in a field in-memory so that we can retrieve the Customer object
                                     if (field == "CustomerId")
                                     {
-                                        customerId = Helper.GetValue(order, field).ToString();
+                                        customerId = Helper.GetValue(order, field);
                                     }
                                 }
                             }
@@ -1185,7 +1177,7 @@ namespace ObviNo.Connectors45.WooCommerce
                                 {
                                     writer.WriteStartElement("Field");
                                     writer.WriteAttributeString("name", field);
-                                    writer.WriteAttributeString("value", Helper.GetValue(customer, field).ToString());
+                                    writer.WriteAttributeString("value", Helper.GetValue(customer, field));
                                     writer.WriteEndElement();
                                 }
                             }
@@ -1195,7 +1187,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             {
                                 writer.WriteStartElement("Field");
                                 writer.WriteAttributeString("name", Constants.PAYMENT_PREFIX + field);
-                                writer.WriteAttributeString("value", Helper.GetValue(order.PaymentDetails, field).ToString());
+                                writer.WriteAttributeString("value", Helper.GetValue(order.PaymentDetails, field));
                                 writer.WriteEndElement();
                             }
 
@@ -1204,7 +1196,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             {
                                 writer.WriteStartElement("Field");
                                 writer.WriteAttributeString("name", Constants.BILLING_ADDRESS_PREFIX + field);
-                                writer.WriteAttributeString("value", Helper.GetValue(order.BillingAddress, field).ToString());
+                                writer.WriteAttributeString("value", Helper.GetValue(order.BillingAddress, field));
                                 writer.WriteEndElement();
                             }
 
@@ -1213,7 +1205,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             {
                                 writer.WriteStartElement("Field");
                                 writer.WriteAttributeString("name", Constants.SHIPPING_ADDRESS_PREFIX + field);
-                                writer.WriteAttributeString("value", Helper.GetValue(order.ShippingAddress, field).ToString());
+                                writer.WriteAttributeString("value", Helper.GetValue(order.ShippingAddress, field));
                                 writer.WriteEndElement();
                             }
 
@@ -1361,7 +1353,7 @@ namespace ObviNo.Connectors45.WooCommerce
             {
                 writer.WriteStartElement("Field");
                 writer.WriteAttributeString("name", field);
-                writer.WriteAttributeString("value", Helper.GetValue(entity, field).ToString());
+                writer.WriteAttributeString("value", Helper.GetValue(entity, field));
                 writer.WriteEndElement();
             }
 
@@ -1400,10 +1392,6 @@ namespace ObviNo.Connectors45.WooCommerce
 
             bool readComplete = false; 
 
-            // The endpoint is never rewritten inside the loop. Only the page number changes
-            // between requests, so GetData rebuilds the full query each time from the bare path.
-            string original_endpoint = endpoint;
-            
             do
             {
                 // Reading stops here unless the X-WC-TotalPages header names a further page.
@@ -1618,9 +1606,7 @@ namespace ObviNo.Connectors45.WooCommerce
         /// <returns>An instance of <see cref="IRestResponse{T}"/>.</returns>
         private IRestResponse<T> Execute<T>(IRestRequest restRequest, IRestClient restClient) where T : new()
         {
-            IRestClient client = restClient;
-
-            var response = client.Execute<T>(restRequest);
+            var response = restClient.Execute<T>(restRequest);
 
             return response;
         }

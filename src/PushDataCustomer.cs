@@ -166,7 +166,7 @@ namespace ObviNo.Connectors45.WooCommerce
                             }
                         }
                         // make the call to the service to update
-                        var updatedCustomer = _client.UpdateCustomer(customer);
+                        _client.UpdateCustomer(customer);
 
                         _auditController.OnUpdate(_transformId, transaction);
                     }
